@@ -118,8 +118,9 @@ public class GameTests
 		Assert.Equal(GameSceneScript.EState.End, game.GetState());
 
 		Play("state Intro");
-		while (game.tilePools[0].GetFreeObject(false))
+		for (int i = 0; i < game.tilePools[0].size; i++)
 		{
+			game.tilePools[0].GetFreeObject(false);
 		}
 		Play("state Start", "wait 1");
 		Assert.Equal(GameSceneScript.EState.End, game.GetState());
