@@ -102,12 +102,12 @@ public class GameSceneScript : MonoBehaviour
 	Vector3 GetPointOnPlaneFromRay(Plane plane, Ray ray)
 	{
 		float rayDistance;
-		Vector3 before = Vector3.zero;
+		Vector3 point = Vector3.zero;
 		if (plane.Raycast(ray, out rayDistance))
 		{
-			before = ray.GetPoint(rayDistance);
+			point = ray.GetPoint(rayDistance);
 		}
-		return before;
+		return point;
 	}
 
 	protected void Update()
