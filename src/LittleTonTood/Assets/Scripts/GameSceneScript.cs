@@ -285,8 +285,6 @@ public class GameSceneScript : MonoBehaviour
 
 		tiles.Add(tile);
 
-		TileScript baseTile = this.baseTile;
-
 		if (nextCubeRight)
 		{
 			tile.transform.position = new Vector3(baseTile.transform.position.x, 0.0f, baseTile.transform.position.z) + new Vector3(fullBounds.center.x + fullBounds.extents.x + flipTileDistance, 0, 0);
